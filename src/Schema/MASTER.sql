@@ -1,0 +1,16 @@
+-- MASTER : 물품 마스터 (sqlite3 MASTER < MASTER.sql)
+CREATE TABLE TBL_ITEM (
+    PURC_SNO    TEXT PRIMARY KEY,            -- 구입일련번호
+    TAG_ID      TEXT NOT NULL DEFAULT '',    -- 태그번호 22자리
+    TAG_PROC    TEXT NOT NULL DEFAULT '',    -- 상태코드 (03 취득검수 대상, 21 인수확인 대상, 05/23 사용, 31 불용결정)
+    ATCL_CAT_NO TEXT NOT NULL DEFAULT '',
+    ATCL_CAT_NM TEXT NOT NULL DEFAULT '',
+    ATCL_SIZ_NO TEXT NOT NULL DEFAULT '',
+    ATCL_SIZ_NM TEXT NOT NULL DEFAULT '',
+    PURC_YMD    TEXT NOT NULL DEFAULT '',
+    CODE_CTN    TEXT NOT NULL DEFAULT '',    -- 취득구분
+    CHG_AMT     INTEGER NOT NULL DEFAULT 0,  -- 구입금액
+    DEPT_CODE   TEXT NOT NULL DEFAULT '',
+    DEPT_NM     TEXT NOT NULL DEFAULT '',
+    DEPO_PLC    TEXT NOT NULL DEFAULT ''     -- 보관장소
+);

@@ -1,0 +1,31 @@
+-- PDADB : 단말기 작업 (동기화 때 PC로 간다) (sqlite3 PDADB < PDADB.sql)
+CREATE TABLE TBL_WORK (            -- 동기화 대기 작업
+    WORK_GB        TEXT NOT NULL,  -- CDGS 취득검수, ISWI 인수확인, EDYC 이동요청, BYGJ 불용결정, BYCB 불용처분, JMJS 물품조사
+    PURC_SNO       TEXT NOT NULL,
+    MAC            TEXT NOT NULL DEFAULT '',
+    USR_SID        TEXT NOT NULL DEFAULT '',
+    WORK_YMD       TEXT NOT NULL DEFAULT '',
+    TAKE_DEPT_CODE TEXT NOT NULL DEFAULT '',
+    MOVE_GB        TEXT NOT NULL DEFAULT '',
+    ITEM_STAT      TEXT NOT NULL DEFAULT '',
+    REASON         TEXT NOT NULL DEFAULT '',
+    SELL_AREA      TEXT NOT NULL DEFAULT '',
+    SELL_PRICE     TEXT NOT NULL DEFAULT '',
+    SELL_GB        TEXT NOT NULL DEFAULT '',
+    COST_CHK       TEXT NOT NULL DEFAULT ''
+);
+CREATE TABLE TBL_SYNC (            -- 동기화 일시
+    SYNC_DT TEXT NOT NULL          -- yyyyMMddHHmmss
+);
+CREATE TABLE TBL_JMJSANAL (        -- 경제총조사 조사구 배정표
+    JMJS_YEAR    TEXT NOT NULL,
+    DEPT_CODE    TEXT NOT NULL,
+    DEPT_NM      TEXT NOT NULL DEFAULT '',
+    TOTAL_CNT    INTEGER NOT NULL DEFAULT 0,
+    FINISH_CNT   INTEGER NOT NULL DEFAULT 0,
+    UNFINISH_CNT INTEGER NOT NULL DEFAULT 0
+);
+CREATE TABLE EXCEL (               -- 엑셀 출력 대상
+    PURC_SNO TEXT NOT NULL,
+    TAG_ID   TEXT NOT NULL DEFAULT ''
+);
