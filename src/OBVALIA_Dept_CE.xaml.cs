@@ -39,6 +39,19 @@ namespace RFIDIM_Mobile
             isCheckListssjs = true;
         }
 
+        public OBVALIA_Dept_CE(TextBlock inputTextDeptName, OBVALIA_List_CE inputList_ce)
+        {
+            this.InitializeComponent();
+
+            txbdeptName = inputTextDeptName;
+            txbdeptName.Focus(FocusState.Programmatic);
+
+            obvalia_list_ce = inputList_ce;
+            this.lstDeptSelect.ItemsSource = null;
+            lstDeptSelect.ItemsSource = inputList_ce.obvalia_Mobile_CEDlg.obvalia_Login.listDeptInfo;
+            isCheckListce = true;
+        }
+
         private Boolean isCheckListssjs = false;
         private Boolean isCheckListce = false;
         //체크된 부서 정보 담을 리스트

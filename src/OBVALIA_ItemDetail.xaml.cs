@@ -23,6 +23,29 @@ namespace RFIDIM_Mobile
         bool isCheckListCE = false;
         bool isView_Tooltip = false;
 
+        private OBVALIA_ItemDetail(OBVALIA_Login.TagReadInfo getItem)
+        {
+            this.InitializeComponent();
+            ShowItemInfo(getItem);
+        }
+
+        public OBVALIA_ItemDetail(OBVALIA_Login.TagReadInfo getItem, OBVALIA_List_CE inputList_CE) : this(getItem)
+        {
+            obvalia_List_CE = inputList_CE;
+            isCheckListCE = true;
+        }
+
+        public OBVALIA_ItemDetail(OBVALIA_Login.TagReadInfo getItem, OBVALIA_List_SSJS inputList_SSJS) : this(getItem)
+        {
+            obvalia_List_SSJS = inputList_SSJS;
+            isCheckListSSJS = true;
+        }
+
+        public OBVALIA_ItemDetail(OBVALIA_Login.TagReadInfo getItem, OBVALIA_List_MPJS inputList_MPJS) : this(getItem)
+        {
+            obvalia_List_MPJS = inputList_MPJS;
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
  

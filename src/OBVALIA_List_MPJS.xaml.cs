@@ -97,6 +97,30 @@ namespace RFIDIM_Mobile
             this.InitializeComponent();
         }
 
+        public OBVALIA_List_MPJS(string inputDeptName, string inputDeptCode, OBVALIA_List_MPJSHH inputMPJSHH) : this()
+        {
+            obvalia_List_MPJSHH = inputMPJSHH;
+            strDeptCode = inputDeptCode;
+            txbDeptNameMpjs.Text = inputDeptName;
+            TitleBorderThickness();
+            txbBattery.Text = inputMPJSHH.texbBattery.Text;
+
+            textbGunsuCount = txtCountMPJS;
+            listProduct = lstProductMPJS;
+
+            readercs = new RfidReaderCs();
+            readercs.TagReported += readercs_TagReported;
+            readercs.TriggerStatusChanged += readercs_TriggerStatusChanged;
+            readercs.ConnectionStatusChanged += readercs_ConnectionStatusChanged;
+            readercs.SledConnectionStatusChanged += readercs_SledConnectionStatusChanged;
+            readercs.BatteryStatusChecked += readercs_BatteryStatusChecked;
+            RFOpen();
+            readercs.SD_Connect();
+
+            thread_LoadItemSource = new Timer(ItemsSourceSettingAsync, null, 500, 500);
+            thread_InventoryCheck = new Timer(InventoryStartAndStop, null, 1000, 1000);
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
 
@@ -1070,6 +1094,11 @@ namespace RFIDIM_Mobile
             {
                 string strTmp = ex.Message;
             }
+        }
+
+        public void RFClose()
+        {
+            int ret = readercs.RF_Close();
         }
 
         async private void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)

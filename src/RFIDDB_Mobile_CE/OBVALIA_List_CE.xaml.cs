@@ -74,6 +74,41 @@ namespace RFIDIM_Mobile
             this.InitializeComponent();
         }
 
+        public OBVALIA_List_CE(string inputCode, string inputName, OBVALIA_Mobile_CEDlg inputCEDlg) : this()
+        {
+            btnnextname = inputCode;
+            txbTopName.Text = inputName;
+            obvalia_Mobile_CEDlg = inputCEDlg;
+            txbBattery.Text = inputCEDlg.texbBattery.Text;
+
+            borderTitle = brdTitle;
+            textbGunsuCount = txbGunsuCount;
+            texbItem = txbItem;
+            texbBattery = txbBattery;
+            listProduct = lstProduct;
+
+            listTitleDeptName = new List<OBVALIA_Login.DeptInfo>();
+            listSelectedItem = new List<OBVALIA_Login.TagReadInfo>();
+            listTagRead = new ObservableCollection<OBVALIA_Login.TagReadInfo>();
+            listTagReadSave = new List<OBVALIA_Mobile_CEDlg.TagReadingInfo>();
+            listExcelSave = new List<OBVALIA_Login.TagReadInfo>();
+            listSaveProductTagID = new List<OBVALIA_Login.TagReadInfo>();
+            listTagIDReading = new List<OBVALIA_Mobile_CEDlg.TagReadingInfo>();
+            ListFindItem = new List<OBVALIA_Login.TagReadInfo>();
+
+            readercs = new RfidReaderCs();
+            readercs.TagReported += readercs_TagReported;
+            readercs.TriggerStatusChanged += readercs_TriggerStatusChanged;
+            readercs.ConnectionStatusChanged += readercs_ConnectionStatusChanged;
+            readercs.SledConnectionStatusChanged += readercs_SledConnectionStatusChanged;
+            readercs.BatteryStatusChecked += readercs_BatteryStatusChecked;
+            RFOpen();
+            readercs.SD_Connect();
+
+            thread_LoadItemSource = new Timer(ItemsSourceSettingAsync, null, 500, 500);
+            thread_InventoryCheck = new Timer(InventoryStartAndStop, null, 1000, 1000);
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
         }
@@ -1320,6 +1355,11 @@ namespace RFIDIM_Mobile
             {
                 string get_exception = e.Message;
             }
+        }
+
+        public void RFClose()
+        {
+            int nResult = readercs.RF_Close();
         }
 
         private async void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)

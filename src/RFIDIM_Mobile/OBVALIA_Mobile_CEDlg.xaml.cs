@@ -230,6 +230,37 @@ namespace RFIDIM_Mobile
         private RfidReaderCs readercs;
         private bool isView_Tooltip = false;
         public bool isendinit = false;
+
+        public OBVALIA_Mobile_CEDlg(OBVALIA_Login inputLogin)
+        {
+            this.InitializeComponent();
+            obvalia_Login = inputLogin;
+            texbBattery = txbBattery;
+            textCount = txtCount;
+
+            listTakeOverDept = new List<TakeOverDept>();
+            listMoveDivision = new List<TakeOverDept>();
+            listProductState = new List<TakeOverDept>();
+            listSellDivision = new List<BYCBSubstanceInfo>();
+            listSellArea = new List<BYCBSubstanceInfo>();
+            listWorkCancle = new List<WorkCancleInfo>();
+            SaveListTakeOverDept();
+            SaveListMoveDivision();
+            SaveListProductState();
+            SaveListSellDivisioin();
+            SaveListSellArea();
+            UserInfo();
+
+            readercs = new RfidReaderCs();
+            readercs.ConnectionStatusChanged += readercs_ConnectionStatusChanged;
+            readercs.SledConnectionStatusChanged += readercs_SledConnectionStatusChanged;
+            readercs.BatteryStatusChecked += readercs_BatteryStatusChecked;
+            RFOpen();
+            readercs.SD_Connect();
+
+            isendinit = true;
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
         }
@@ -612,7 +643,11 @@ namespace RFIDIM_Mobile
         {
             int value = readercs.RF_Open();
             return;
-        }        
+        }
+        public void RFClose()
+        {
+            int value = readercs.RF_Close();
+        }
         private async void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)
         {
             try

@@ -31,6 +31,17 @@ namespace RFIDIM_Mobile
 
         bool isCheckInsert = false;
 
+        public OBVALIA_Next_BYGJ(OBVALIA_List_CE inputList_CE)
+        {
+            this.InitializeComponent();
+            obvalia_List_CE = inputList_CE;
+            txbBattery.Text = inputList_CE.texbBattery.Text;
+            txbBYGJCount.Text = inputList_CE.listSelectedItem.Count().ToString();
+
+            cmbStateBYGJ.DisplayMemberPath = "state";
+            cmbStateBYGJ.ItemsSource = inputList_CE.obvalia_Mobile_CEDlg.listProductState;
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
         }

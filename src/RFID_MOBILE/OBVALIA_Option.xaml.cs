@@ -17,6 +17,37 @@ namespace RFIDIM_Mobile
     /// </summary>
     public sealed partial class OBVALIA_Option : Page
     {
+        /// <summary>
+        /// 저장된 RF 출력을 슬라이더에 표시
+        /// </summary>
+        private OBVALIA_Option()
+        {
+            this.InitializeComponent();
+            double.TryParse(Define.RFpower, out double rfPower);
+            volumeSlider.Value = rfPower;
+            txtslider.Text = volumeSlider.Value.ToString();
+        }
+
+        public OBVALIA_Option(OBVALIA_List_CE inputList_CE) : this()
+        {
+            obvalia_List_CE = inputList_CE;
+            isCheckListCE = true;
+            chbOtherDept.IsChecked = inputList_CE.isOtherDeptCheck;
+        }
+
+        public OBVALIA_Option(OBVALIA_List_SSJS inputList_SSJS) : this()
+        {
+            obvalia_List_SSJS = inputList_SSJS;
+            isCheckListSSJS = true;
+            chbOtherDept.IsChecked = inputList_SSJS.isOtherDeptCheck;
+        }
+
+        public OBVALIA_Option(OBVALIA_List_MPJS inputList_MPJS) : this()
+        {
+            obvalia_List_MPJS = inputList_MPJS;
+            chbOtherDept.IsChecked = inputList_MPJS.isOtherDeptCheck;
+        }
+
         protected override void OnNavigatedTo(Windows.UI.Xaml.Navigation.NavigationEventArgs e)
         {
             

@@ -23,6 +23,14 @@ namespace RFIDIM_Mobile
         GridViewHeaderItem _lastHeaderClicked;
         bool _lastDirection;
 
+        public OBVALIA_List_JUCS(OBVALIA_Mobile_CEDlg inputCEDlg)
+        {
+            this.InitializeComponent();
+            obvalia_Mobile_CEDlg = inputCEDlg;
+            txbBattery.Text = inputCEDlg.texbBattery.Text;
+            lstWorkCancle.ItemsSource = inputCEDlg.listWorkCancle;
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
 

@@ -16,7 +16,6 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using RFIDIM_PDA;
 
 // 빈 페이지 항목 템플릿에 대한 설명은 http://go.microsoft.com/fwlink/?LinkId=234238에 나와 있습니다.
 
@@ -73,6 +72,28 @@ namespace RFIDIM_Mobile
         public OBVALIA_List_SSJS()
         {
             this.InitializeComponent();
+        }
+
+        public OBVALIA_List_SSJS(OBVALIA_Mobile_CEDlg inputCEDlg) : this()
+        {
+            obvalia_Mobile_CEDlg = inputCEDlg;
+            txbBattery.Text = inputCEDlg.texbBattery.Text;
+
+            borderTitle = brdTitle;
+            textCheckCount = txtCheckCount;
+            textProductCount = txtProductCount;
+            listProductSSJS = lstProductSSJS;
+
+            readercs = new RfidReaderCs();
+            readercs.TagReported += readercs_TagReported;
+            readercs.TriggerStatusChanged += readercs_TriggerStatusChanged;
+            readercs.ConnectionStatusChanged += readercs_ConnectionStatusChanged;
+            readercs.SledConnectionStatusChanged += readercs_SledConnectionStatusChanged;
+            readercs.BatteryStatusChecked += readercs_BatteryStatusChecked;
+            RFOpen();
+            readercs.SD_Connect();
+
+            thread_LoadItemSource = new System.Threading.Timer(ItemsSourceSettingAsync, null, 500, 500);
         }
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
@@ -1458,6 +1479,14 @@ namespace RFIDIM_Mobile
         }
 
         /// <summary>
+        /// RF Close
+        /// </summary>
+        public void RFClose()
+        {
+            int Close = readercs.RF_Close();
+        }
+
+        /// <summary>
         /// RF 연결 상태 변경 이벤트
         /// </summary>
         private async void readercs_ConnectionStatusChanged(object sender, Bluebird.Rfid.WinRTCom.CS.Event.SledConnectionStatusArgs e)
@@ -1475,7 +1504,7 @@ namespace RFIDIM_Mobile
                     if (e.status == ConnectionStatus.Disconnected)
                     {
                         int connectSD = readercs.SD_SetSledWakeUp();
-                        if (connectSD == Result.Success)
+                        if (connectSD == (int)ExceptionType.ERROR_SUCCESS)
                         {
                             int conncectBarcode = readercs.SD_ConnectBarcode();
                         }
@@ -1500,7 +1529,7 @@ namespace RFIDIM_Mobile
                     if (e.status == ConnectionStatus.Connected && e.message != "Disconnected Success")
                     {
                         int connectSD = readercs.SD_SetSledWakeUp();
-                        if (connectSD == Result.Success)
+                        if (connectSD == (int)ExceptionType.ERROR_SUCCESS)
                         {
                             int conncectBarcode = readercs.SD_ConnectBarcode();
                         }

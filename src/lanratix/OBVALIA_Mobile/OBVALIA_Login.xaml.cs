@@ -11,9 +11,7 @@ namespace RFIDIM_Mobile
     using Windows.Storage;
     using Windows.System.Profile;
     using Windows.Storage.Streams;
-    using Common;
     using Windows.Foundation;
-    using Bluebird.Core;
     using Windows.UI;
     using Windows.UI.Core;
     using Windows.UI.Popups;
@@ -85,6 +83,13 @@ namespace RFIDIM_Mobile
         private Point startingTranslation;
         private double startingScale;
         #endregion
+        public OBVALIA_Login(MainPage inputMainPage)
+        {
+            this.InitializeComponent();
+            mainPage = inputMainPage;
+            DBFileCopy_FromPicture();
+        }
+
         #region
         #region
         //시작

@@ -38,6 +38,23 @@ namespace RFIDIM_Mobile
             this.InitializeComponent();
         }
 
+        public OBVALIA_Next_BYCB(OBVALIA_List_CE inputList_CE) : this()
+        {
+            obvalia_List_CE = inputList_CE;
+            txbBattery.Text = inputList_CE.texbBattery.Text;
+
+            nSelectedItem = obvalia_List_CE.listSelectedItem.Count();
+            txbTotalNum.Text = nSelectedItem.ToString();
+            nSerialnumIndex = 0;
+            txbSerialNum.Text = obvalia_List_CE.listSelectedItem[nSerialnumIndex].PURC_SNO;
+            txbItemNum.Text = (nSerialnumIndex + 1).ToString();
+
+            cmbSellDivision.DisplayMemberPath = "selldivision";
+            cmbSellDivision.ItemsSource = obvalia_List_CE.obvalia_Mobile_CEDlg.listSellDivision;
+            cmbSellArea.DisplayMemberPath = "sellarea";
+            cmbSellArea.ItemsSource = obvalia_List_CE.obvalia_Mobile_CEDlg.listSellArea;
+        }
+
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
 

@@ -11,7 +11,7 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using OBVALIA_Login;
+using static RFIDIM_Mobile.OBVALIA_Login;
 using Windows.UI;
 
 // 빈 페이지 항목 템플릿에 대한 설명은 https://go.microsoft.com/fwlink/?LinkId=234238에 나와 있습니다.
@@ -32,6 +32,19 @@ namespace RFIDIM_Mobile
 
         private GridViewHeaderItem _lastHeaderClicked = null;
         private bool _lastDirection = false;
+
+        public OBVALIA_List_MPJSHH(OBVALIA_Mobile_CEDlg inputCEDlg)
+        {
+            this.InitializeComponent();
+            obvalia_Mobile_CEDlg = inputCEDlg;
+            texbBattery = txbBattery;
+            txbBattery.Text = inputCEDlg.texbBattery.Text;
+
+            Plan plan = inputCEDlg.obvalia_Login.listPlan[0];
+            txtMPJSTitle.Text = plan.planTitle;
+            txtMPJSPeriod.Text = plan.startYMD + " ~ " + plan.endYMD;
+            lstMpjshh.ItemsSource = inputCEDlg.obvalia_Login.listMPJSInfo;
+        }
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
@@ -189,12 +202,12 @@ namespace RFIDIM_Mobile
                         if (!direction)
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.totalnum).ToList();
+                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.finishnum).ToList();
                         }
                         else
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.totalnum).ToList();
+                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.finishnum).ToList();
                         }
                         break;
                     case "미완료":

@@ -23,11 +23,7 @@ namespace RFIDIM_Mobile
     using Windows.UI.Xaml.Media.Animation;
     using Windows.UI.Xaml.Navigation;
     using SQLite;
-    using RFIDIM_Mobile.ModelView;
     using Windows.UI.Popups;
-    using RFIDIM_Mobile.Table;
-    using RFIDIM_Mobile.Base;
-    using RFIDIM_Mobile.Classes;
     #endregion
 
     
@@ -40,6 +36,21 @@ namespace RFIDIM_Mobile
         private string strMajorDeptCode;
         private string strMoveCode;
         private string strStateCode;
+
+        public OBVALIA_Next_EDYC(OBVALIA_List_CE inputList_CE)
+        {
+            this.InitializeComponent();
+            this.obvalia_List_CE = inputList_CE;
+            this.txbBattery.Text = inputList_CE.texbBattery.Text;
+            this.txbMoveCount.Text = inputList_CE.listSelectedItem.Count().ToString();
+
+            this.cmbMajorDept.DisplayMemberPath = "majordept";
+            this.cmbMajorDept.ItemsSource = inputList_CE.obvalia_Mobile_CEDlg.listTakeOverDept;
+            this.cmbMove.DisplayMemberPath = "move";
+            this.cmbMove.ItemsSource = inputList_CE.obvalia_Mobile_CEDlg.listMoveDivision;
+            this.cmbState.DisplayMemberPath = "state";
+            this.cmbState.ItemsSource = inputList_CE.obvalia_Mobile_CEDlg.listProductState;
+        }
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
