@@ -1360,7 +1360,7 @@ namespace RFIDIM_Mobile
             {
                 isCheckTagData = false;
                 await Task.Delay(TimeSpan.FromSeconds(0.1)); //인벤토리 읽는 시간 주기
-                if (!isCheckTagData)
+                if (!isCheckTagData && isCheckTrigger)
                 {
                     InventoryStop();
                     InventoryStart();

@@ -1585,7 +1585,7 @@ namespace RFIDIM_Mobile
             {
                 isCheckTagData = false;
                 await Task.Delay(TimeSpan.FromSeconds(.1));
-                if (!isCheckTagData)
+                if (!isCheckTagData && isCheckTrigger)
                 {
                     InventoryStop();
                     InventoryStart();
