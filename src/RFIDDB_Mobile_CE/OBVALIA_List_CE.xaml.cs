@@ -564,6 +564,8 @@ namespace RFIDIM_Mobile
                 return;
             if (listTagRead == null || listTagRead.Count() == 0)
                 return;
+            if (this.lstProduct.ItemsSource == null)
+                return;
 
             if (!isCheckSelectAll)
             {

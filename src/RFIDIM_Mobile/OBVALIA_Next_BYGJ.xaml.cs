@@ -68,6 +68,12 @@ namespace RFIDIM_Mobile
             if (isCheckInsert)
                 return;
 
+            if (strStateCodeBYGJ == null)
+            {
+                var task = MessageBox.Show("상태를 선택해 주세요.", "불용결정");
+                return;
+            }
+
             isCheckInsert = true;
 
             int nCheckedItem = 0;

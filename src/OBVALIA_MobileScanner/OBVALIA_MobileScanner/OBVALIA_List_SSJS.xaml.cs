@@ -285,6 +285,7 @@ namespace RFIDIM_Mobile
 
                 listProductInfoSSJS.Clear();
                 listTagIDReading.Clear();
+                ListFindItem.Clear();
 
                 //수시조사 저장
                 getQuery = string.Format(Define.SQL_NBJS_LIST2, strDeptCode);
@@ -496,6 +497,7 @@ namespace RFIDIM_Mobile
                     {
                         //--------- 미/검수 버튼 텍스트 변경 ---------//
                         txtUncheck.Text = "미검수물품";
+                        ListFindItem.Clear();
 
                         //--------- 검색창 초기화 ---------//
                         txbItem.Text = "";

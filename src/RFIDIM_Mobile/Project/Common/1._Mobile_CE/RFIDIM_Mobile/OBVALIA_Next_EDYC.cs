@@ -94,6 +94,12 @@ namespace RFIDIM_Mobile
             if (isCheckInsert)
                 return;
 
+            if (strStateCode == null)
+            {
+                var task = MessageBox.Show("제품상태를 선택해 주세요.", "이동요청");
+                return;
+            }
+
             isCheckInsert = true;
 
             int nCheckedItem = 0;
