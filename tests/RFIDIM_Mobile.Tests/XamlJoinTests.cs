@@ -48,7 +48,7 @@ namespace RFIDIM_Mobile.Tests
                 if (page.GetMethod("MainPage_Tapped", All) != null)
                     Assert.Equal("MainPage_Tapped", (string)root.Attribute("Tapped"));
             }
-            Assert.Contains("Loaded=\"OBVALIA_List_CE_Loaded\"", File.ReadAllText(Path.Combine(SrcFolder(), "RFIDDB_Mobile_CE", "OBVALIA_List_CE.xaml")));
+            Assert.Contains("Loaded=\"OBVALIA_List_CE_Loaded\"", File.ReadAllText(Path.Combine(SrcFolder(), "OBVALIA_List_CE.xaml")));
         }
     }
 }
