@@ -17,12 +17,6 @@ namespace RFIDIM_Mobile
     using Windows.UI.Popups;
     using Windows.UI.Xaml.Controls;
     using Windows.UI.Xaml.Input;
-    using Windows.ApplicationModel.Core;
-    using Windows.Devices.HumanInterfaceDevice;
-    using Windows.Storage;
-    using Windows.Storage.Streams;
-    using Windows.System.Profile;
-    using Windows.UI.Core;
     using SQLite;
     using Windows.Graphics.Display;
 
