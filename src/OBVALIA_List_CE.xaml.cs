@@ -1351,17 +1351,16 @@ namespace RFIDIM_Mobile
         {
             try
             {
-                int nResult = readercs.RF_Open();
+                readercs.RF_Open();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string get_exception = e.Message;
             }
         }
 
         public void RFClose()
         {
-            int nResult = readercs.RF_Close();
+            readercs.RF_Close();
         }
 
         private async void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)
@@ -1376,9 +1375,9 @@ namespace RFIDIM_Mobile
                         {
                             int nresult = readercs.SD_SetSledWakeUp();
 
-                            if (nresult == 0)
+                            if (nresult == (int)ExceptionType.ERROR_SUCCESS)
                             {
-                                nresult = readercs.SD_ConnectBarcode();
+                                readercs.SD_ConnectBarcode();
                             }
                         }
                     });
@@ -1397,14 +1396,14 @@ namespace RFIDIM_Mobile
                     {
                         int nResult = readercs.SD_SetSledWakeUp();
 
-                        if (nResult == 0)
+                        if (nResult == (int)ExceptionType.ERROR_SUCCESS)
                         {
-                            nResult = readercs.SD_ConnectBarcode();
+                            readercs.SD_ConnectBarcode();
                         }
                     }
                     else if (e.status == ConnectionStatus.Disconnected && e.message == "Disconnected Success")
                     {
-                        int nResult = readercs.SD_SetRfidServiceDeinitialize();
+                        readercs.SD_SetRfidServiceDeinitialize();
                     }
                 });
             }
@@ -1413,17 +1412,17 @@ namespace RFIDIM_Mobile
 
         public void SDDisconnect()
         {
-            int nResult = readercs.SD_Disconnect();
+            readercs.SD_Disconnect();
         }
 
         public void InventoryStart()
         {
-			int nResult = readercs.RF_PerformInventory(TurboMode.On, Selection.Off);
+			readercs.RF_PerformInventory(TurboMode.On, Selection.Off);
         }
 
         public void InventoryStop()
         {
-			int nResult = readercs.RF_StopInventory();
+			readercs.RF_StopInventory();
         }
 
         private void TagReadingSound_MediaEnded(object sender, RoutedEventArgs e)
@@ -1562,7 +1561,7 @@ namespace RFIDIM_Mobile
             if (isCheckTrigger)
                 return;
 
-            int nresult = readercs.SD_GetBatteryStatus();
+            readercs.SD_GetBatteryStatus();
         }
 
         private async void readercs_BatteryStatusChecked(object sender, int level)

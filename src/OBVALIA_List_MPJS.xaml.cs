@@ -1088,17 +1088,16 @@ namespace RFIDIM_Mobile
         {
             try
             {
-                int ret = readercs.RF_Open();
+                readercs.RF_Open();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string strTmp = ex.Message;
             }
         }
 
         public void RFClose()
         {
-            int ret = readercs.RF_Close();
+            readercs.RF_Close();
         }
 
         async private void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)
@@ -1116,7 +1115,7 @@ namespace RFIDIM_Mobile
                             if (resultGetCode == (int)ExceptionType.ERROR_SUCCESS)
                             {
                                 //Window를 TouchLess 상태로 깨운 후 ConnectBarcode 실행
-                                int connectBarcodeGetCode = readercs.SD_ConnectBarcode();
+                                readercs.SD_ConnectBarcode();
                             }
                         }
                     });
@@ -1140,13 +1139,13 @@ namespace RFIDIM_Mobile
                         if (resultGetCode == (int)ExceptionType.ERROR_SUCCESS)
                         {
                             //Window를 TouchLess 상태로 깨운 후 ConnectBarcode 실행
-                            resultGetCode = readercs.SD_ConnectBarcode();
+                            readercs.SD_ConnectBarcode();
                         }
                     }
                     else if (e.status == ConnectionStatus.CONNECTED && e.message == "Disconnected Success")
                     {
                         // RF모듈을 Deinitialize 할 때.
-                        int resultGetCode = readercs.SD_SetRfidServiceDeinitialize();
+                        readercs.SD_SetRfidServiceDeinitialize();
                     }
                 });
             }
@@ -1157,16 +1156,16 @@ namespace RFIDIM_Mobile
 
         public void SDDisconnect()
         {
-            int setWakeUpGetCode = readercs.SD_Disconnect();
+            readercs.SD_Disconnect();
         }
         public void InventoryStart()
         {
-            int result = readercs.RF_PerformInventory(TurboMode.ON, Selection.ALL);
+            readercs.RF_PerformInventory(TurboMode.ON, Selection.ALL);
         }
 
         public void InventoryStop()
         {
-            int result = readercs.RF_StopInventory();
+            readercs.RF_StopInventory();
         }
 
         private void TagReadingSound_MediaEnded(object sender, RoutedEventArgs e)
@@ -1332,7 +1331,7 @@ namespace RFIDIM_Mobile
         {
             if (isCheckTrigger) return;
             //배터리 잔량 체크
-            int battery = readercs.SD_GetBatteryStatus();
+            readercs.SD_GetBatteryStatus();
         }
 
         async private void readercs_BatteryStatusChecked(object sender, int level)

@@ -1472,11 +1472,10 @@ namespace RFIDIM_Mobile
         {
             try
             {
-                int Open = readercs.RF_Open();
+                readercs.RF_Open();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var errorMSg = ex.Message;
             }
         }
 
@@ -1485,7 +1484,7 @@ namespace RFIDIM_Mobile
         /// </summary>
         public void RFClose()
         {
-            int Close = readercs.RF_Close();
+            readercs.RF_Close();
         }
 
         /// <summary>
@@ -1508,7 +1507,7 @@ namespace RFIDIM_Mobile
                         int connectSD = readercs.SD_SetSledWakeUp();
                         if (connectSD == (int)ExceptionType.ERROR_SUCCESS)
                         {
-                            int conncectBarcode = readercs.SD_ConnectBarcode();
+                            readercs.SD_ConnectBarcode();
                         }
                     }
                 });
@@ -1533,12 +1532,12 @@ namespace RFIDIM_Mobile
                         int connectSD = readercs.SD_SetSledWakeUp();
                         if (connectSD == (int)ExceptionType.ERROR_SUCCESS)
                         {
-                            int conncectBarcode = readercs.SD_ConnectBarcode();
+                            readercs.SD_ConnectBarcode();
                         }
                     }
                     else if (e.status == ConnectionStatus.Disconnected && e.message == "Disconnected Success")
                     {
-                        int closeRF = readercs.SD_SetRfidServiceDeinitialize();
+                        readercs.SD_SetRfidServiceDeinitialize();
                     }
                 });
             }
@@ -1552,7 +1551,7 @@ namespace RFIDIM_Mobile
         /// </summary>
         public void SDDisconnect()
         {
-            int getDisconnect = readercs.SD_Disconnect();
+            readercs.SD_Disconnect();
         }
 
         /// <summary>
@@ -1560,8 +1559,7 @@ namespace RFIDIM_Mobile
         /// </summary>
         public void InventoryStart()
         {
-            int errorCode_Start;
-            errorCode_Start = readercs.RF_PerformInventory(TurboMode.On, Selection.All);
+            readercs.RF_PerformInventory(TurboMode.On, Selection.All);
         }
 
         /// <summary>
@@ -1571,7 +1569,7 @@ namespace RFIDIM_Mobile
         {
             try
             {
-                int errorCode_Stop = readercs.RF_StopInventory();
+                readercs.RF_StopInventory();
             }
             catch (Exception)
             {
@@ -1740,7 +1738,7 @@ namespace RFIDIM_Mobile
             if (isCheckTrigger)
                 return;
 
-            int getBatteryArea = readercs.SD_GetBatteryStatus();
+            readercs.SD_GetBatteryStatus();
         }
 
         private async void readercs_BatteryStatusChecked(object sender, int level)

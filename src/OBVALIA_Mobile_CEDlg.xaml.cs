@@ -641,12 +641,11 @@ namespace RFIDIM_Mobile
         
         public void RFOpen()
         {
-            int value = readercs.RF_Open();
-            return;
+            readercs.RF_Open();
         }
         public void RFClose()
         {
-            int value = readercs.RF_Close();
+            readercs.RF_Close();
         }
         private async void readercs_ConnectionStatusChanged(object sender, SledConnectionStatusArgs e)
         {
@@ -657,9 +656,9 @@ namespace RFIDIM_Mobile
                     if (e.status == ConnectionStatus.Disconnected)
                     {
                         int SetSledWakeUp = readercs.SD_SetSledWakeUp();
-                        if (SetSledWakeUp == 0)
+                        if (SetSledWakeUp == (int)ExceptionType.ERROR_SUCCESS)
                         {
-                            int connect = readercs.SD_Connect();
+                            readercs.SD_Connect();
                         }
                     }
                 });
@@ -678,14 +677,14 @@ namespace RFIDIM_Mobile
                     if (e.status == ConnectionStatus.Connected && e.message != "Disconnected Success")
                     {
                         int SetSledWakeUp = readercs.SD_SetSledWakeUp();
-                        if (SetSledWakeUp == 0)
+                        if (SetSledWakeUp == (int)ExceptionType.ERROR_SUCCESS)
                         {
-                            int connect = readercs.SD_Connect();
+                            readercs.SD_Connect();
                         }
                     }
                     else if (e.status == ConnectionStatus.Connected && e.message == "Disconnected Success")
                     {
-                        int SetRfidServiceDeinitialize = readercs.SD_SetRfidServiceDeinitialize();
+                        readercs.SD_SetRfidServiceDeinitialize();
                     }
                 });
             }
@@ -697,7 +696,7 @@ namespace RFIDIM_Mobile
 
         public void SDDisconnect()
         {
-            int value = readercs.SD_Disconnect();
+            readercs.SD_Disconnect();
         }
 
         private void TxbBattery_Tapped(object sender, TappedRoutedEventArgs e)
@@ -707,7 +706,7 @@ namespace RFIDIM_Mobile
 
         private void GetBattery()
         {
-            int result = readercs.SD_GetBatteryStatus();
+            readercs.SD_GetBatteryStatus();
         }
 
         private async void readercs_BatteryStatusChecked(object sender, int level)
