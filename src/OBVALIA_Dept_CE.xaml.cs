@@ -94,8 +94,7 @@ namespace RFIDIM_Mobile
 
                 foreach (var item in listDeptInfo)
                 {
-                    var nItem = item;
-                    obvalia_list_ce.listTitleDeptName.Add(nItem);
+                    obvalia_list_ce.listTitleDeptName.Add(item);
                 }
                 string s = obvalia_list_ce.listTitleDeptName[0].deptname;
                 if (listDeptInfo.Count > 1)//부서를 여러개 체크했다면
@@ -138,9 +137,8 @@ namespace RFIDIM_Mobile
                 string productdeptname = "";
                 foreach (var item in listDeptInfo)
                 {
-                    var nitem = item;
-                    productdeptname = nitem.deptname;
-                    obvalia_list_ssjs.strDeptCode = nitem.deptcode;
+                    productdeptname = item.deptname;
+                    obvalia_list_ssjs.strDeptCode = item.deptcode;
                     obvalia_list_ssjs.isCheckDept = true;
                 }
                 txbdeptName.Text = productdeptname;
@@ -253,22 +251,22 @@ namespace RFIDIM_Mobile
             {
                 isView_Tooltip = true;
                 this.grdTooltip.Visibility = Visibility.Visible;
-                if (string.Equals((sender as Button).Content.ToString(), "부서선택") == true)
+                if ((sender as Button).Content.ToString() == "부서선택")
                 {
-                    txbTitle_Tooltip.Text = ("부서선택");
-                    txbContent_Tooltip.Text = ("체크된 부서를 선택합니다.");
+                    txbTitle_Tooltip.Text = "부서선택";
+                    txbContent_Tooltip.Text = "체크된 부서를 선택합니다.";
                 }
-                else if (string.Equals((sender as Button).Content.ToString(), "닫기") == true)
+                else if ((sender as Button).Content.ToString() == "닫기")
                 {
-                    txbTitle_Tooltip.Text = ("닫기");
-                    txbContent_Tooltip.Text = ("이전 화면으로 돌아갑니다.");
+                    txbTitle_Tooltip.Text = "닫기";
+                    txbContent_Tooltip.Text = "이전 화면으로 돌아갑니다.";
                 }
             }
             else if (sender.GetType() == typeof(TextBox))
             {
                 isView_Tooltip = true;
                 this.grdTooltip.Visibility = Visibility.Visible;
-                if (string.Equals((sender as TextBox).Name.ToString(), "txtInputDeptName") == true)
+                if ((sender as TextBox).Name == "txtInputDeptName")
                 {
                     txbTitle_Tooltip.Text = "검색창";
                     txbContent_Tooltip.Text = "검색할 부서명 또는 부서코드를 입력해 주세요.";

@@ -518,12 +518,12 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
 
-                if ((sender as TextBox).Name.ToString() == "txbItem")
+                if ((sender as TextBox).Name == "txbItem")
                 {
                     this.txbTitle_Tooltip.Text = "물품검색";
                     this.txbContent_Tooltip.Text = "검색할 물품을 입력하세요.";
                 }
-                else if ((sender as TextBox).Name.ToString() == "txbItemSpec")
+                else if ((sender as TextBox).Name == "txbItemSpec")
                 {
                     this.txbTitle_Tooltip.Text = "소분류";
                     this.txbContent_Tooltip.Text = "태그 분류번호의 뒤에 8자리 숫자를 입력하는 곳입니다.";
@@ -534,12 +534,12 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
 
-                if ((sender as TextBlock).Name.ToString() == "txtSelectAll")
+                if ((sender as TextBlock).Name == "txtSelectAll")
                 {
                     this.txbTitle_Tooltip.Text = "전체선택";
                     this.txbContent_Tooltip.Text = "전체 물품을 선택 및 해제 합니다.";
                 }
-                else if ((sender as TextBlock).Name.ToString() == "txbDeptName")
+                else if ((sender as TextBlock).Name == "txbDeptName")
                 {
                     if (this.listTitleDeptName.Count() > 1)
                     {
@@ -988,7 +988,7 @@ namespace RFIDIM_Mobile
                 return;
             ListView sdata = sender as ListView;
 
-            OBVALIA_Login.TagReadInfo selectItem = (sdata.SelectedItem) as OBVALIA_Login.TagReadInfo;
+            OBVALIA_Login.TagReadInfo selectItem = sdata.SelectedItem as OBVALIA_Login.TagReadInfo;
 
             if (selectItem == null)
                 return;
@@ -1088,13 +1088,9 @@ namespace RFIDIM_Mobile
                                 string getFirstTag = e.Substring(10, 12);
                                 string getSecondTag = e.Substring(22, 14);
 
-                                string getBinaryTag = "";
-                                string getIncodingTag = "";
-
-                                string ProductTagID = "";
-                                getBinaryTag = BinaryTag(getFirstTag);
-                                getIncodingTag = IncodingTag(getBinaryTag);
-                                ProductTagID = getIncodingTag + getSecondTag;
+                                string getBinaryTag = BinaryTag(getFirstTag);
+                                string getIncodingTag = IncodingTag(getBinaryTag);
+                                string ProductTagID = getIncodingTag + getSecondTag;
 
                                 if (tagIdCount < 30)
                                 {

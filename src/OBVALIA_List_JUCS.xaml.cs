@@ -66,9 +66,8 @@ namespace RFIDIM_Mobile
             messageDialog.Commands.Clear();
             messageDialog.Commands.Add(new UICommand("확인") { Id = 0 });
             var result = await messageDialog.ShowAsync();
-            var id = result.Id;
 
-            if ((int)id == 0)
+            if ((int)result.Id == 0)
             {
                 String startupPath_App = System.IO.Path.Combine(Define.startupPath_App, "MASTER");
                 var PDAdatabase = new SQLite.SQLiteConnection(startupPath_App, false);
@@ -78,9 +77,8 @@ namespace RFIDIM_Mobile
                     PDAdatabase.Execute(_sql);
 
                     listSelectedItem = obvalia_Mobile_CEDlg.listWorkCancle.Where(w => w.ischecked == true).ToList();
-                    foreach (var x in listSelectedItem)
+                    foreach (var w in listSelectedItem)
                     {
-                        OBVALIA_Mobile_CEDlg.WorkCancleInfo w = x as OBVALIA_Mobile_CEDlg.WorkCancleInfo;
                         var sql_JUCS_SET = String.Format(Define.SQL_JUCS_SET, (w.PURC_SNO ?? string.Empty).Replace("'", "''"));
                         PDAdatabase.Execute(sql_JUCS_SET);
                     }
@@ -105,9 +103,8 @@ namespace RFIDIM_Mobile
             messageDialog.Commands.Clear();
             messageDialog.Commands.Add(new UICommand("확인") { Id = 0 });
             var result = await messageDialog.ShowAsync();
-            var id = result.Id;
 
-            if ((int)id == 0)
+            if ((int)result.Id == 0)
             {
                 obvalia_Mobile_CEDlg.listWorkCancle.RemoveAll(w => w.ischecked == true);
                 isCheckSelectAll = false;
@@ -196,7 +193,7 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
 
-                if ((sender as TextBlock).Text.ToString() == "전체선택")
+                if ((sender as TextBlock).Text == "전체선택")
                 {
                     txbTitle_Tooltip.Text = "전체선택";
                     txbContent_Tooltip.Text = "전체 물품을 선택 또는 해제 합니다.";

@@ -193,8 +193,7 @@ namespace RFIDIM_Mobile
                 isCheckNonMPJS = true;
                 btnNonMPJS.Content = "재물조사 대상";
 
-                string queryMPJS = "";
-                queryMPJS = string.Format(SQL_JMJS_List2, strDeptCode);
+                string queryMPJS = string.Format(SQL_JMJS_List2, strDeptCode);
 
                 SaveListProduct(queryMPJS);
 
@@ -459,12 +458,12 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
 
-                if ((sender as TextBox).Name.ToString() == "txbItem")
+                if ((sender as TextBox).Name == "txbItem")
                 {
                     txbTitle_Tooltip.Text = "물품검색";
                     txbContent_Tooltip.Text = "검색할 물품을 입력하세요.";
                 }
-                else if ((sender as TextBox).Name.ToString() == "txbItemSpec")
+                else if ((sender as TextBox).Name == "txbItemSpec")
                 {
                     txbTitle_Tooltip.Text = "소분류";
                     txbContent_Tooltip.Text = "태그 분류번호의 뒤에 8자리 숫자를 입력하는 곳입니다.";
@@ -475,7 +474,7 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
 
-                if ((sender as TextBlock).Name.ToString() == "txtSelectAll")
+                if ((sender as TextBlock).Name == "txtSelectAll")
                 {
                     txbTitle_Tooltip.Text = "전체선택";
                     txbContent_Tooltip.Text = "전체 물품을 선택 및 해제 합니다.";
@@ -825,15 +824,10 @@ namespace RFIDIM_Mobile
                                 string hexTag = e.Substring(10, 12);
                                 string getId = e.Substring(22, 14);
 
-                                string binaryTag = "";
-                                string tagItem = "";
+                                string binaryTag = BinaryTag(hexTag);
+                                string tagItem = IncodingTag(binaryTag);
 
-                                string ProductTagID = "";  //읽어온 태그를 저장할 변수
-
-                                binaryTag = BinaryTag(hexTag);
-                                tagItem = IncodingTag(binaryTag);
-
-                                ProductTagID = tagItem + getId;
+                                string ProductTagID = tagItem + getId;  //읽어온 태그를 저장할 변수
 
                                 if (this.tagIdCount < 30)
                                 {

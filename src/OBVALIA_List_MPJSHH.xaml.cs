@@ -69,7 +69,7 @@ namespace RFIDIM_Mobile
                 sDeptCode = info.deptcode;
             }
 
-            List<MPJSInfo> listMPJSInfoF = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.Where(w => w.ischecked = false).ToList();
+            obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.Where(w => w.ischecked = false).ToList();
 
             obvalia_List_MPJS = new OBVALIA_List_MPJS(sDeptName, sDeptCode, this);
 
@@ -117,13 +117,13 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
                 
-                if ((((Button)sender).Content).ToString() == "다음")
+                if (((Button)sender).Content.ToString() == "다음")
                 { 
                     txbTitle_Tooltip.Text = "다음";
                     txbContent_Tooltip.Text = "선택한 부서의 재물조사를 시작합니다.";
                 }
 
-                else if ((((Button)sender).Content).ToString() == "닫기")
+                else if (((Button)sender).Content.ToString() == "닫기")
                 {
                     txbTitle_Tooltip.Text = "닫기";
                     txbContent_Tooltip.Text = "이전 화면으로 돌아갑니다.";
@@ -134,7 +134,7 @@ namespace RFIDIM_Mobile
             {
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Visibility.Visible;
-                if ((((TextBox)sender).Name).ToString() == "txbInput")
+                if (((TextBox)sender).Name == "txbInput")
                 {
                     txbTitle_Tooltip.Text = "검색창";
                     txbContent_Tooltip.Text = "검색할 부서명을 입력해 주세요.";
@@ -241,7 +241,7 @@ namespace RFIDIM_Mobile
         {
             ListView listView = sender as ListView;
 
-            MPJSInfo info = (listView.SelectedItem as MPJSInfo);
+            MPJSInfo info = listView.SelectedItem as MPJSInfo;
 
             if (info == null) return;
 

@@ -259,8 +259,7 @@ namespace RFIDIM_Mobile
             }
             else//수시조사 최초 시작
             {
-                var getQuery = "";
-                getQuery = string.Format(Define.SQL_NBJS_LIST2, strDeptCode);
+                var getQuery = string.Format(Define.SQL_NBJS_LIST2, strDeptCode);
                 SaveListProduct(getQuery);
             }
         }
@@ -279,7 +278,6 @@ namespace RFIDIM_Mobile
 
             if ((int)command.Id == 0)
             {
-                string getQuery = "";
                 txtProductCount.Text = "0";
                 txtCheckCount.Text = "0";
 
@@ -288,7 +286,7 @@ namespace RFIDIM_Mobile
                 ListFindItem.Clear();
 
                 //수시조사 저장
-                getQuery = string.Format(Define.SQL_NBJS_LIST2, strDeptCode);
+                string getQuery = string.Format(Define.SQL_NBJS_LIST2, strDeptCode);
                 SaveListProduct(getQuery);
             }
         }
@@ -403,13 +401,13 @@ namespace RFIDIM_Mobile
                 grdTooltip.Visibility = Visibility.Visible;//툴팁 보이게 
 
                 //물품검색 텍스트박스 클릭시 나타나는 툴팁
-                if ((sender as TextBox).Name.ToString() == "txbItem")
+                if ((sender as TextBox).Name == "txbItem")
                 {
                     txbTitle_Tooltip.Text = "물품검색";
                     txbContent_Tooltip.Text = "검색할 물품을 입력하세요.";
                 }
                 //소분류 텍스트박스 클릭시 나타나는 툴팁
-                else if ((sender as TextBox).Name.ToString() == "txbItemSpec")
+                else if ((sender as TextBox).Name == "txbItemSpec")
                 {
                     txbTitle_Tooltip.Text = "소분류";
                     txbContent_Tooltip.Text = "태그 분류번호의 뒤에 8자리 숫자를 입력하는 곳입니다.";
@@ -1183,20 +1181,13 @@ namespace RFIDIM_Mobile
                         {
                             if (!isSaveTagItem)
                             {
-                                string ProductTagID = "";       //분류번호+관리번호 (리스트 비교시 사용)
-
                                 string getFirstTag = e.Substring(10, 12);
                                 string getSecondTag = e.Substring(22, 14);
 
-                                string getBinary = "";
-                                string getIncoding = "";
+                                string getBinary = BinaryTag(getFirstTag);
+                                string getIncoding = IncodingTag(getBinary);
 
-                                ProductTagID = "";
-
-                                getBinary = BinaryTag(getFirstTag);
-                                getIncoding = IncodingTag(getBinary);
-
-                                ProductTagID = getIncoding + getSecondTag;
+                                string ProductTagID = getIncoding + getSecondTag;       //분류번호+관리번호 (리스트 비교시 사용)
 
                                 //TagReadingInfo에 리스트가 있는지 검색
                                 var listFind =

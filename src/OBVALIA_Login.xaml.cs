@@ -544,7 +544,7 @@ namespace RFIDIM_Mobile
                 grdTooltip.Visibility = Windows.UI.Xaml.Visibility.Visible;
 
                 string strSender = ((TextBlock)sender).Name;    //클릭된 텍스트블럭을 String으로 형변환
-                if (strSender.ToString() == "txtMac")
+                if (strSender == "txtMac")
                 {
                     txbTitle_Tooltip.Text = "단말기 ID";
                     txbContent_Tooltip.Text = "단말기 ID 입니다.";
@@ -556,7 +556,7 @@ namespace RFIDIM_Mobile
                 isView_Tooltip = true;
                 grdTooltip.Visibility = Windows.UI.Xaml.Visibility.Visible;
                 string strSender = ((PasswordBox)sender).Name;
-                if (strSender.ToString() == "pwbID")
+                if (strSender == "pwbID")
                 {
                     txbTitle_Tooltip.Text = "사용자 ID";
                     txbContent_Tooltip.Text = "사용자 ID를 입력해주세요.";

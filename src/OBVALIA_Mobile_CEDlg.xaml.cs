@@ -480,8 +480,7 @@ namespace RFIDIM_Mobile
                 sqlite.Execute(path2);
                 string sql = Define.SQL_JUCS_LIST;
                 var query = sqlite.CreateCommand(sql);
-                List<WorkCancleInfo> listwork = query.ExecuteQuery<WorkCancleInfo>();
-                listWorkCancle = listwork;
+                listWorkCancle = query.ExecuteQuery<WorkCancleInfo>();
             }
         }
 

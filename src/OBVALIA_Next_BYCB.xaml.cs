@@ -112,9 +112,8 @@ namespace RFIDIM_Mobile
         //불용처분...
         private void BrdUnused_Tapped(object sender, TappedRoutedEventArgs e)
         {
-            foreach (OBVALIA_Login.TagReadInfo item in obvalia_List_CE.listSelectedItem)
+            foreach (OBVALIA_Login.TagReadInfo tagRead in obvalia_List_CE.listSelectedItem)
             {
-                OBVALIA_Login.TagReadInfo tagRead = item;
                 if (tagRead.PURC_SNO == txbSerialNum.Text)
                 {
                     obvalia_List_CE.listExcelSave.Add(tagRead);

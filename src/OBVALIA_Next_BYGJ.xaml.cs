@@ -76,8 +76,7 @@ namespace RFIDIM_Mobile
 
             isCheckInsert = true;
 
-            int nCheckedItem = 0;
-            nCheckedItem = obvalia_List_CE.listSelectedItem.Count();
+            int nCheckedItem = obvalia_List_CE.listSelectedItem.Count();
             string dbPath = System.IO.Path.Combine(Define.startupPath_App, "MASTER");
             using (var conn = new SQLite.SQLiteConnection(dbPath, false))
             {

@@ -102,8 +102,7 @@ namespace RFIDIM_Mobile
 
             isCheckInsert = true;
 
-            int nCheckedItem = 0;
-            nCheckedItem = this.obvalia_List_CE.listSelectedItem.Count();
+            int nCheckedItem = this.obvalia_List_CE.listSelectedItem.Count();
 
             string strDBpath = Path.Combine(Define.startupPath_App, "MASTER");
          
@@ -114,9 +113,8 @@ namespace RFIDIM_Mobile
 
                 string strMoveReason = SqlLiteral(this.txbMoveReason.Text);
 
-                foreach(var item in this.obvalia_List_CE.listSelectedItem)
+                foreach(var row in this.obvalia_List_CE.listSelectedItem)
                 {
-                    var row = item;
                     this.obvalia_List_CE.listExcelSave.Add(row);
 
                     var sql = string.Format(Define.SQL_EDYC_SET, SqlLiteral(Define.MacAdress), SqlLiteral(strMajorDeptCode), this.datePicker.Date.ToString("yyyyMMdd"),
@@ -136,15 +134,13 @@ namespace RFIDIM_Mobile
 
         private async void ShowMessage(int nCheckedItem)
         {
-            var dialog = new MessageDialog($"{nCheckedItem.ToString()}건의 물품을 이동요청 하였습니다.", "이동요청");
+            var dialog = new MessageDialog($"{nCheckedItem}건의 물품을 이동요청 하였습니다.", "이동요청");
             dialog.Commands.Clear();
             dialog.Commands.Add(new UICommand { Label = "확인", Id = 0 });
 
             var res = await dialog.ShowAsync();
 
-            var command = res;
-
-            if ((int)command.Id == 0)
+            if ((int)res.Id == 0)
             {
                 var RemoveList = this.obvalia_List_CE.listTagRead.Where(w => w.ischecked == true).ToList();
 
