@@ -346,13 +346,12 @@ namespace RFIDIM_Mobile
             //앱Local > DB 파일 가져오기
             StorageFolder tStorageFolderForRead = ApplicationData.Current.LocalFolder;
             StorageFile tStorageFileForRead;
-            StorageFile tStorageFileForInsert;
 
             tStorageFileForRead = await tStorageFolderForRead.GetFileAsync("PDADB");
-            tStorageFileForInsert = await tStorageFileForRead.CopyAsync(storageFolder, "PDADB", NameCollisionOption.ReplaceExisting);
+            await tStorageFileForRead.CopyAsync(storageFolder, "PDADB", NameCollisionOption.ReplaceExisting);
 
             tStorageFileForRead = await tStorageFolderForRead.GetFileAsync("HISTORY");
-            tStorageFileForInsert = await tStorageFileForRead.CopyAsync(storageFolder, "HISTORY", NameCollisionOption.ReplaceExisting);
+            await tStorageFileForRead.CopyAsync(storageFolder, "HISTORY", NameCollisionOption.ReplaceExisting);
 
             isComplateCopy = true;
         }
