@@ -69,8 +69,8 @@ namespace RFIDIM_Mobile
 
             if ((int)result.Id == 0)
             {
-                String startupPath_App = System.IO.Path.Combine(Define.startupPath_App, "MASTER");
-                var PDAdatabase = new SQLite.SQLiteConnection(startupPath_App, false);
+                String dbPath_master = System.IO.Path.Combine(Define.startupPath_App, "MASTER");
+                var PDAdatabase = new SQLite.SQLiteConnection(dbPath_master, false);
                 try
                 {
                     string _sql = string.Format("ATTACH '{0}\\PDADB' AS PDADB", Define.startupPath_App.Replace("'", "''"));

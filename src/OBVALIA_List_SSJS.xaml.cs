@@ -1623,14 +1623,14 @@ namespace RFIDIM_Mobile
                 {
                     await Windows.ApplicationModel.Core.CoreApplication.MainView.CoreWindow.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, delegate ()
                     {
-                        fw();
+                        CheckReadTags();
 
                     }); //end CoreApplication
                 } //end if
             } //end if
         } //end ItemsSourceSettingAsync
 
-        void fw()
+        void CheckReadTags()
         {
             foreach (var gettagItem in listTagIDReading)
             {

@@ -328,11 +328,11 @@ namespace RFIDIM_Mobile
             this.dept.Text = dept;
             this.user.Text = "사용자 : [ " + hidden + " ]";
             this.mac.Text = "단말번호 : [ " + Define.MacAdress + " ]";
-            this.sync.Text = "최종 동기화 일시 : " + SaveLastSync();
+            this.sync.Text = "최종 동기화 일시 : " + GetLastSync();
             this.txtCount.Text = GetSyncCount();
         }
 
-        private string SaveLastSync()
+        private string GetLastSync()
         {
             string path = System.IO.Path.Combine(Define.startupPath_App, "PDADB");
             string lastSync = "";

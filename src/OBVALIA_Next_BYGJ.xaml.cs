@@ -94,11 +94,11 @@ namespace RFIDIM_Mobile
 
         async void ShowMessage(int nCheckedItem)
         {
-            var ShowDeadline = new MessageDialog(string.Concat(nCheckedItem.ToString(), "건의 물품을 불용결정 하였습니다."), "불용결정");
+            var messageDialog = new MessageDialog(string.Concat(nCheckedItem.ToString(), "건의 물품을 불용결정 하였습니다."), "불용결정");
 
-            ShowDeadline.Commands.Clear();
-            ShowDeadline.Commands.Add(new UICommand { Label = "확인", Id = 0 });
-            var result = await ShowDeadline.ShowAsync();
+            messageDialog.Commands.Clear();
+            messageDialog.Commands.Add(new UICommand { Label = "확인", Id = 0 });
+            var result = await messageDialog.ShowAsync();
 
             if ((int)result.Id == 0)
             {

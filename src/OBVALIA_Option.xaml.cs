@@ -24,8 +24,8 @@ namespace RFIDIM_Mobile
         {
             this.InitializeComponent();
             double.TryParse(Define.RFpower, out double rfPower);
-            volumeSlider.Value = rfPower;
-            txtslider.Text = volumeSlider.Value.ToString();
+            rfPowerSlider.Value = rfPower;
+            txtslider.Text = rfPowerSlider.Value.ToString();
         }
 
         public OBVALIA_Option(OBVALIA_List_CE inputList_CE) : this()

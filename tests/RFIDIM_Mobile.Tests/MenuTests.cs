@@ -18,10 +18,10 @@ namespace RFIDIM_Mobile.Tests
         [Fact]
         public void Last_sync_is_the_newest_one_shown_as_date_and_time_and_blank_before_any()
         {
-            Assert.Equal("", TestDb.Call(menu, "SaveLastSync"));
+            Assert.Equal("", TestDb.Call(menu, "GetLastSync"));
 
             TestDb.Exec("PDADB", "INSERT INTO TBL_SYNC VALUES ('20261205174501'), ('20261201093015');");
-            Assert.Equal("2026-12-05 17:45:01", TestDb.Call(menu, "SaveLastSync"));
+            Assert.Equal("2026-12-05 17:45:01", TestDb.Call(menu, "GetLastSync"));
         }
 
         [Fact]
