@@ -57,7 +57,7 @@ namespace RFIDIM_Mobile
         //체크된 부서 정보 담을 리스트
         private List<OBVALIA_Login.DeptInfo> listDeptInfo = null;
         //검색부서 정보 담을 리스트
-        private List<OBVALIA_Login.DeptInfo> listFind = new List<OBVALIA_Login.DeptInfo>();
+        private List<OBVALIA_Login.DeptInfo> listFind = null;
 
         private void BrdEnd_Tapped(object sender, TappedRoutedEventArgs e)
         {
@@ -298,7 +298,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptname).ToList(); //정렬된 리스트 출력
                                 }
@@ -310,7 +310,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptname).ToList(); //정렬된 리스트 출력
                                 }
@@ -325,7 +325,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptname).ToList(); //정렬된 리스트 출력
                                 }
@@ -337,7 +337,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptname).ToList(); //정렬된 리스트 출력
                                 }
@@ -354,7 +354,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptcode).ToList(); //정렬된 리스트 출력
                                 }
@@ -366,7 +366,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptcode).ToList(); //정렬된 리스트 출력
                                 }
@@ -381,7 +381,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptcode).ToList(); //정렬된 리스트 출력
                                 }
@@ -393,7 +393,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptcode).ToList(); //정렬된 리스트 출력
                                 }
@@ -410,7 +410,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptdelymd).ToList(); //정렬된 리스트 출력
                                 }
@@ -422,7 +422,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptdelymd).ToList(); //정렬된 리스트 출력
                                 }
@@ -437,7 +437,7 @@ namespace RFIDIM_Mobile
                             if (!direction)
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderByDescending(x => x.deptdelymd).ToList(); //정렬된 리스트 출력
                                 }
@@ -449,7 +449,7 @@ namespace RFIDIM_Mobile
                             else
                             {
                                 lstDeptSelect.ItemsSource = null; //정렬 위해, 비우고 갱신
-                                if (listFind.Count() > 0)
+                                if (listFind != null)
                                 {
                                     lstDeptSelect.ItemsSource = listFind.OrderBy(x => x.deptdelymd).ToList(); //정렬된 리스트 출력
                                 }
