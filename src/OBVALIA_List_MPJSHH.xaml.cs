@@ -150,6 +150,7 @@ namespace RFIDIM_Mobile
             if (columnHeader != null)
             {
                 string field = columnHeader.Content.ToString();
+                List<MPJSInfo> listShown = (List<MPJSInfo>)lstMpjshh.ItemsSource; //검색된 목록 그대로 정렬
 
                 // Determine if the direction is ascending or not.  
                 bool direction;
@@ -177,12 +178,12 @@ namespace RFIDIM_Mobile
                         if(!direction)
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.deptname).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderByDescending(x => x.deptname).ToList();
                         }
                         else
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.deptname).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderBy(x => x.deptname).ToList();
                         }
 
                         break;
@@ -190,36 +191,36 @@ namespace RFIDIM_Mobile
                         if (!direction)
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.totalnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderByDescending(x => x.totalnum).ToList();
                         }
                         else
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.totalnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderBy(x => x.totalnum).ToList();
                         }
                         break;
                     case "조사완료":
                         if (!direction)
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.finishnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderByDescending(x => x.finishnum).ToList();
                         }
                         else
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.finishnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderBy(x => x.finishnum).ToList();
                         }
                         break;
                     case "미완료":
                         if (!direction)
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderByDescending(x => x.unfinishnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderByDescending(x => x.unfinishnum).ToList();
                         }
                         else
                         {
                             lstMpjshh.ItemsSource = null;
-                            lstMpjshh.ItemsSource = obvalia_Mobile_CEDlg.obvalia_Login.listMPJSInfo.OrderBy(x => x.unfinishnum).ToList();
+                            lstMpjshh.ItemsSource = listShown.OrderBy(x => x.unfinishnum).ToList();
                         }
                         break;
 
