@@ -300,6 +300,7 @@ namespace RFIDIM_Mobile
                             txbTitle_Tooltip.Text = "종료";
                             txbContent_Tooltip.Text = "데이터 저장중입니다. 잠시만 기다려주세요.";
                         }                       
+                        await Task.Delay(TimeSpan.FromSeconds(0.2));
                     }
                     Application.Current.Exit();
                 }
@@ -575,6 +576,8 @@ namespace RFIDIM_Mobile
                     else
                     {
                         MessageBox.Show("재물조사 기간이 아닙니다.", "물품조사");
+                        RFOpen();
+                        readercs.SD_Connect();
                     }
                     break;
                 case "EDYC":
@@ -595,6 +598,8 @@ namespace RFIDIM_Mobile
                     break;
                 case "ECCS":
                     ExcelCancel();
+                    RFOpen();
+                    readercs.SD_Connect();
                     break;
                 case "JUCS":
                     SaveListWorkCancle();
