@@ -175,6 +175,8 @@ namespace RFIDIM_Mobile
             if ((int)res.Id == 0)
             {
 
+                thread_LoadItemSource.Dispose();
+                thread_InventoryCheck.Dispose();
                 if (isCheckTrigger)
                 {
                     InventoryStop();
@@ -189,6 +191,9 @@ namespace RFIDIM_Mobile
                     await Task.Delay(TimeSpan.FromSeconds(.2));
                     RFClose();
                 }
+                isCheckTrigger = false;
+                readercs.TagReported -= readercs_TagReported;
+                readercs.TriggerStatusChanged -= readercs_TriggerStatusChanged;
 
                 this.obvalia_Mobile_CEDlg.obvalia_Login.DBFileCopy_ToPicture();
                 this.obvalia_Mobile_CEDlg.textCount.Text = obvalia_Mobile_CEDlg.GetSyncCount();

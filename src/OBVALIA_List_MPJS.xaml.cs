@@ -154,6 +154,8 @@ namespace RFIDIM_Mobile
             var inputCommand = await objMsg.ShowAsync();
             if ((int)inputCommand.Id == 0)
             {
+                thread_LoadItemSource.Dispose();
+                thread_InventoryCheck.Dispose();
                 if (isCheckTrigger)
                 {
                     InventoryStop();
@@ -168,6 +170,9 @@ namespace RFIDIM_Mobile
                     await Task.Delay(TimeSpan.FromSeconds(0.2));
                     RFClose();
                 }
+                isCheckTrigger = false;
+                readercs.TagReported -= readercs_TagReported;
+                readercs.TriggerStatusChanged -= readercs_TriggerStatusChanged;
                 obvalia_List_MPJSHH.texbBattery.Text = txbBattery.Text;  //MPJS Battery 값 OBVALIA_List_MPJSHH에 넘겨주기
                 obvalia_List_MPJSHH.obvalia_Mobile_CEDlg.obvalia_Login.DBFileCopy_ToPicture();  //바코드를 읽지 못한 태그 데이터 뿌리기
 

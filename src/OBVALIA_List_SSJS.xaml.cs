@@ -124,6 +124,7 @@ namespace RFIDIM_Mobile
 
             if ((int)command.Id == 0)
             {
+                thread_LoadItemSource.Dispose();
                 if (isCheckTrigger)
                 {
                     InventoryStop();
@@ -138,6 +139,9 @@ namespace RFIDIM_Mobile
                     await Task.Delay(TimeSpan.FromSeconds(0.2));
                     RFClose();
                 }
+                isCheckTrigger = false;
+                readercs.TagReported -= readercs_TagReported;
+                readercs.TriggerStatusChanged -= readercs_TriggerStatusChanged;
 
                 obvalia_Mobile_CEDlg.obvalia_Login.DBFileCopy_ToPicture();
 
