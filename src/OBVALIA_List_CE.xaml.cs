@@ -444,9 +444,9 @@ namespace RFIDIM_Mobile
                         {
                             query = string.Format(Define.SQL_EXCEL_SET, getItem.PURC_SNO);
                             db.Execute(query);
+                            nCount += 1;
                         }
                         catch (Exception ex) { }
-                        nCount += 1;
                     }
                 }
             }

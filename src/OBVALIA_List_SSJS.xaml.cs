@@ -204,11 +204,11 @@ namespace RFIDIM_Mobile
                                 {
                                     query = string.Format(Define.SQL_EXCEL_SET, getItem.PURC_SNO);
                                     conn.Execute(query);
+                                    Count++;
                                 }
                                 catch (Exception)
                                 {
                                 }
-                                Count++;
                             }
                         }
                     }
