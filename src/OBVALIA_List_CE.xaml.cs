@@ -1356,6 +1356,7 @@ namespace RFIDIM_Mobile
             }
             catch (Exception)
             {
+                MessageBox.Show("RFOpen 오류", "RFOpen");
             }
         }
 

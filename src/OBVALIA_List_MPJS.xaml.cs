@@ -1091,6 +1091,7 @@ namespace RFIDIM_Mobile
             }
             catch (Exception)
             {
+                MessageBox.Show("RFOpen 오류", "RFOpen");
             }
         }
 

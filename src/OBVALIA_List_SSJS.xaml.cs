@@ -1471,6 +1471,7 @@ namespace RFIDIM_Mobile
             }
             catch (Exception)
             {
+                MessageBox.Show("RFOpen 오류", "RFOpen");
             }
         }
 
